@@ -63,9 +63,7 @@ public class CatController : MonoBehaviour
         // Init fetches the CharacterController the motor moves with.
         motor.Init();
         UIManager.Instance.Init();
-        // This writes the field directly, so the scale and pitch switch in the Size setter is not
-        // applied by this line.
-        size = XmlManager.Instance.data.catSize;
+        Size = XmlManager.Instance.data.catSize;
         // Maine Coons jump with 0.9 instead of the motor's default 0.5.
         if (size == CatSize.MaineCoon)
             motor.SetJumpSpeed(0.9f);

@@ -63,7 +63,7 @@ public class CatMotor : MonoBehaviour
         // a meow.
         if (characterController.isGrounded && Input.GetKeyUp(KeyCode.Space))
         {
-            vertVel.y += jumpSpeed;
+            vertVel.y = jumpSpeed;
             int rng = Random.Range(0, 10);
             if (rng == 0)
                 CatSoundManager.instance.Meow();

@@ -15,9 +15,9 @@ public class GameOverUI : MonoBehaviour
         {
             highscoreText.enabled = true;
             highscoreText.text = "New High Score!" + "\nPrevious Score: " + XmlManager.Instance.data.highscore + " by " + XmlManager.Instance.data.highscoreCat;
-            // These lines change the in-memory data; this class does not call Save.
             XmlManager.Instance.data.highscore = XmlManager.Instance.data.lastScore;
             XmlManager.Instance.data.highscoreCat = XmlManager.Instance.data.catName;
+            XmlManager.Instance.Save();
         }
         else
         {

@@ -43,7 +43,7 @@ public class MenuController : MonoBehaviour
         ShowHideChildren(titlePanel, true);
         ShowHideChildren(customizePanel, false);
 
-        // A new PlayerData, so only the fields the edit handlers set carry over from this menu.
+        // A new PlayerData: the edit handlers fill it, and Play carries the high score over.
         localData = new PlayerData();
     }
 
@@ -76,6 +76,8 @@ public class MenuController : MonoBehaviour
         if (localData.catName == string.Empty && nameDisplay.text != string.Empty)
             localData.catName = nameDisplay.text;
 
+        localData.highscore = XmlManager.Instance.data.highscore;
+        localData.highscoreCat = XmlManager.Instance.data.highscoreCat;
         XmlManager.Instance.data = localData;
         XmlManager.Instance.Save();
         SceneManager.LoadScene("Room");

@@ -89,14 +89,14 @@ public class UIManager : MonoBehaviour {
         gameTimeText.text = "";
         float timeM = 0;
         float timeS = GameController.Instance.GetTime();
-        // Splits seconds into minutes, e.g. 125.5 gives 2 and 5.5; exactly 60 stays 0 and 60.
-        if (timeS > 60)
+        // Splits seconds into minutes, e.g. 125.5 gives 2 and 5.5; exactly 60 gives 1 and 0.
+        if (timeS >= 60)
         {
             do
             {
                 timeS -= 60;
                 timeM++;
-            } while (timeS > 60);
+            } while (timeS >= 60);
         }
         // Negative time skips the loop, so -3.25 shows as "-0:3.25".
         if(timeM<0 || timeS < 0)

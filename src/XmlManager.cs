@@ -32,7 +32,7 @@ public class XmlManager : MonoBehaviour {
         if(data == null)
             data = new PlayerData();
         DontDestroyOnLoad(gameObject);
-        path = Application.persistentDataPath + "\\comfySave.purr";
+        path = Path.Combine(Application.persistentDataPath, "comfySave.purr");
         serializer = new XmlSerializer(typeof(PlayerData));
     }
 
