@@ -45,9 +45,11 @@ public static class Scenes
         menu.customizePanel = Make("Customise");
         var nameField = Button("Name", menu.customizePanel, menu.OnNameEdit);
         menu.nameDisplay = TextOn(nameField, "Kitty");
-        menu.colorDropdown = Dropdown("Color", menu.customizePanel, menu.OnColorEdit);
-        menu.secondColorDropdown = Dropdown("SecondColor", menu.customizePanel, menu.OnSecondColorEdit);
-        menu.sizeDropdown = Dropdown("Size", menu.customizePanel, menu.OnSizeEdit);
+        // The dropdowns start at the values a new PlayerData holds.
+        var start = new PlayerData();
+        menu.colorDropdown = Dropdown("Color", menu.customizePanel, menu.OnColorEdit, start.catColorId);
+        menu.secondColorDropdown = Dropdown("SecondColor", menu.customizePanel, menu.OnSecondColorEdit, start.catSecondColorId);
+        menu.sizeDropdown = Dropdown("Size", menu.customizePanel, menu.OnSizeEdit, (int)start.catSize);
         Button("Play", menu.customizePanel, _ => menu.OnPlayPressed());
         Button("Back", menu.customizePanel, _ => menu.OnBackPressed());
     }
@@ -127,9 +129,10 @@ public static class Scenes
         return button;
     }
 
-    private static Dropdown Dropdown(string name, GameObject panel, Action<int> onValueChanged)
+    private static Dropdown Dropdown(string name, GameObject panel, Action<int> onValueChanged, int value)
     {
         var dropdown = Make(name, parent: panel).AddComponent<Dropdown>();
+        dropdown.value = value;
         dropdown.onValueChanged = onValueChanged;
         return dropdown;
     }

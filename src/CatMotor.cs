@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Moves the cat through a CharacterController. Move takes a displacement, so the speeds below are
-/// units per moving frame.
+/// units per frame.
 /// </summary>
 public class CatMotor : MonoBehaviour
 {
@@ -12,8 +12,8 @@ public class CatMotor : MonoBehaviour
     // Physics-related variables
     private Vector3 vertVel = Vector3.zero;
     /// <summary>
-    /// Gravity is subtracted once per moving frame, so a 0.5 jump reaches its peak after 0.5 / 0.02
-    /// = 25 frames.
+    /// Gravity is subtracted once per frame in the air, so a 0.5 jump reaches its peak after
+    /// 0.5 / 0.02 = 25 frames.
     /// </summary>
     private Vector3 gravity = new Vector3(0f, 0.02f, 0f);
 
@@ -43,6 +43,9 @@ public class CatMotor : MonoBehaviour
     {
         // Dead zone: axis values within ±0.01 are ignored.
         const float THRESH = 0.01f;
+
+        // The move vector holds this frame's input only
+        moveVec = Vector3.zero;
 
         // Check if W or S are pressed for forwards/backwards movement
         if (Input.GetAxis("Vertical") > THRESH || Input.GetAxis("Vertical") < -THRESH)
@@ -147,7 +150,7 @@ public class CatMotor : MonoBehaviour
                 shouldDelay = false;
             }
         }
-        else if (moveVec != Vector3.zero)
+        else
         {
             ProcessMotion();
         }

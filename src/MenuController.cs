@@ -51,11 +51,14 @@ public class MenuController : MonoBehaviour
     {
         ShowHideChildren(titlePanel, false);
         ShowHideChildren(customizePanel, true);
-        // Setting a Dropdown's value fires its onValueChanged only if the value changes, which
-        // runs the edit handlers below and fills localData.
+        // Setting a Dropdown's value fires its onValueChanged only if the value changes, so the
+        // edit handlers are called here too, to fill localData.
         colorDropdown.value = XmlManager.Instance.data.catColorId;
         secondColorDropdown.value = XmlManager.Instance.data.catSecondColorId;
         sizeDropdown.value = (int)XmlManager.Instance.data.catSize;
+        OnColorEdit(colorDropdown.value);
+        OnSecondColorEdit(secondColorDropdown.value);
+        OnSizeEdit(sizeDropdown.value);
         CatExample.instance.UpdateCat();
     }
 

@@ -64,9 +64,10 @@ public class Sittable : MonoBehaviour
         if (other.tag == "Player")
         {
             isTriggered = false;
+            // Only the seat the cat sits on stands it up.
+            if (isSitting)
+                CatController.Instance.StopSitting();
             isSitting = false;
-            // Any exit calls StopSitting, even if the cat is sitting on another seat.
-            CatController.Instance.StopSitting();
         }
     }
 

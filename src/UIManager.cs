@@ -58,7 +58,7 @@ public class UIManager : MonoBehaviour {
         }else if(GameController.Instance.State == GameState.ControlsHelp)
         {
             ShowHideChildren(pausePanel.gameObject, false);
-            helpPanel.gameObject.SetActive(true);
+            ShowHideChildren(helpPanel.gameObject, true);
         }
     }
 

@@ -29,8 +29,12 @@ public class JobTests
     public void CustomisingChangesThePreviewCatAtOnce()
     {
         Start();
-        Do("button Start", "color 1", "second 2", "size 0");
         var cat = CatExample.instance;
+        // The dropdowns already hold the saved cat, so Start fires none; an edit keeps the rest.
+        Do("button Start", "color 1");
+        Assert.Equal("Brown", cat.secondaryRenderers[0].material.name);
+        Assert.Equal(new Vector3(3, 3, 5), cat.transform.localScale);
+        Do("second 2", "size 0");
         Assert.Equal("White", cat.GetComponent<Renderer>().material.name);
         Assert.Equal("Grey", cat.secondaryRenderers[0].material.name);
         Assert.Equal(new Vector3(0.5f, 0.5f, 1), cat.transform.localScale);
@@ -146,15 +150,20 @@ public class JobTests
         Start();
         Play("size 1");
         var cat = CatController.Instance.transform;
-        Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
-        Do("axis Vertical 1", "wait 1");
-        // Forward is the camera's, turned to +x.
-        Assert.True(cat.position.x > 10 && cat.position.x > 4 * System.Math.Abs(cat.position.z));
-        Do("key Space", "wait 0.1");
+        // A cat that has not moved yet jumps too.
+        Do("wait 0.1", "key Space", "wait 0.1");
         Assert.True(cat.position.y > 2);
         Do("wait 2");
         Assert.Equal(0, cat.position.y);
-        Do("key Space", "wait 0.1");
+        Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Do("axis Vertical 1", "wait 1");
+        // Forward is the camera's, turned to +x.
+        Assert.True(cat.position.x > 10);
+        Assert.Equal(0, cat.position.z, 3);
+        // Released, the axis leaves no drift, and the cat jumps again.
+        float x = cat.position.x;
+        Do("axis Vertical 0", "key Space", "wait 0.1");
+        Assert.Equal(x, cat.position.x);
         Assert.True(cat.position.y > 2);
     }
 
