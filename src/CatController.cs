@@ -57,8 +57,8 @@ public class CatController : MonoBehaviour
     {
         renderer = gameObject.GetComponent<Renderer>();
         happiness = 5;
-        food = 10;
-        water = 10;
+        food = maxFood;
+        water = maxWater;
         motor = gameObject.GetComponent<CatMotor>();
         // Init fetches the CharacterController the motor moves with.
         motor.Init();
