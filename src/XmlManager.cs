@@ -19,9 +19,9 @@ public class XmlManager : MonoBehaviour {
             if(instance == null)
             {
                 // Lazy lookup relies on exactly one object tagged "XmlManager" carrying this
-                // component; with none, gameObject is null and the next line throws.
-                var gameObject = GameObject.FindGameObjectWithTag("XmlManager");
-                instance = gameObject.GetComponent<XmlManager>();
+                // component; with none, holder is null and the next line throws.
+                var holder = GameObject.FindGameObjectWithTag("XmlManager");
+                instance = holder.GetComponent<XmlManager>();
             }
 
             return instance;
